@@ -4,7 +4,7 @@ namespace Chapter12.DL
     /// Contract shared by the SQL Server Compact and XML data layers, so callers can switch between
     /// them. Customer IDs and all customer fields are passed as strings.
     /// </summary>
-    internal interface IDal
+    public interface IDal
     {
         void AddCustomer(string cID, string cFName, string cLName, string cSSN, string cBDay);
         void UpdateCustomer(string cID, string cFName, string cLName, string cSSN, string cBDay);
