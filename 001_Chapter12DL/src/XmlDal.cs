@@ -171,9 +171,9 @@ namespace Chapter12.DL
             DataTable dt = new DataTable();
             XDocument doc = XDocument.Load(_cs);
 
-            // Selects every Table2 element for this customer.
+            // Selects the customer's Table2 elements whose TransType is 'Withdrawal'.
             IEnumerable<XElement> result = doc.Elements("NewDataSet").Elements("Table2").Where
-                (trans => trans.Element("CustID").Value == cID);
+                (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Withdrawal");
 
             dt = ConvertToDataTable(result);
             return dt;
@@ -184,7 +184,7 @@ namespace Chapter12.DL
             XDocument doc = XDocument.Load(_cs);
 
             IEnumerable<XElement> result = doc.Elements("NewDataSet").Elements("Table2").Where
-                (trans => trans.Element("CustID").Value == cID);
+                (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Deposit");
 
             dt = ConvertToDataTable(result);
             return dt;            
