@@ -27,8 +27,8 @@ class Program
         string first = xml.GetFirstCustomerID();
         Console.WriteLine("First customer is " + first + ": " + Fields(xml, first));
         Print("Transactions", xml.GetCustomerTransactionsAll(first), "TransID", "TransDate", "TransAmount", "TransType");
-        Print("Deposits", xml.GetCustomerDeposits(first), "Value");
-        Print("Withdrawals", xml.GetCustomerWithdrawals(first), "Value");
+        Print("Deposits", xml.GetCustomerDeposits(first), "TransID", "TransDate", "TransAmount");
+        Print("Withdrawals", xml.GetCustomerWithdrawals(first), "TransID", "TransDate", "TransAmount");
     }
 
     static string Fields(BusinessLayer business, string id)
@@ -37,7 +37,6 @@ class Program
             business.GetCustomerSSN(id), business.GetCustomerBDay(id));
     }
 
-    /// <summary>XmlDal's deposits and withdrawals have the columns of XElement: Value is the text.</summary>
     static void Print(string title, DataTable table, params string[] columns)
     {
         Console.WriteLine(title + ": " + table.Rows.Count);

@@ -88,7 +88,10 @@ public class SqlStoreTests : IDisposable
     {
         Assert.Contains(_business.GetFirstCustomerID(), new[] { "1", "2" });
         Assert.Equal("2", _business.GetCustomerID("Bob", "Diaz"));
-        Assert.Throws<NullReferenceException>(() => _business.GetCustomerID("Bob", "Lee"));
+        Assert.Null(_business.GetCustomerID("Bob", "Lee"));
+        _business.DeleteCustomer("1");
+        _business.DeleteCustomer("2");
+        Assert.Null(_business.GetFirstCustomerID());
     }
 
     [Fact]

@@ -32,6 +32,7 @@ public class XmlStoreTests
     {
         Assert.Equal("1", _business.GetFirstCustomerID());
         Assert.Equal("2", _business.GetCustomerID("Bob", "Diaz"));
+        Assert.Null(_business.GetCustomerID("Bob", "Lee"));
     }
 
     [Fact]
@@ -58,9 +59,7 @@ public class XmlStoreTests
         DataTable withdrawals = _business.GetCustomerWithdrawals("1");
 
         Assert.Equal(new[] { "1", "2", "3" }, all.Rows.Cast<DataRow>().Select(row => (string)row["TransID"]));
-        // Built from XElement properties: Value is the element's text, its TransType last.
-        Assert.Equal(2, deposits.Rows.Count);
-        Assert.All(deposits.Rows.Cast<DataRow>(), row => Assert.EndsWith("Deposit", (string)row["Value"]));
-        Assert.EndsWith("Withdrawal", (string)Assert.Single(withdrawals.Rows.Cast<DataRow>())["Value"]);
+        Assert.Equal(new[] { "1", "3" }, deposits.Rows.Cast<DataRow>().Select(row => (string)row["TransID"]));
+        Assert.Equal("-120.5", (string)Assert.Single(withdrawals.Rows.Cast<DataRow>())["TransAmount"]);
     }
 }

@@ -20,8 +20,8 @@ namespace Chapter12.DL
         string s = null;
         using (SqlCeConnection conn = new SqlCeConnection(_cs))
         {
-            // TOP(1) without ORDER BY leaves the choice of row to the engine. A NULL or missing
-            // result makes ToString throw.
+            // TOP(1) without ORDER BY leaves the choice of row to the engine. An empty table
+            // gives null.
             using (SqlCeCommand cmd = new SqlCeCommand("SELECT TOP(1) CustID FROM CUSTOMER"))
             {
                 cmd.Connection = conn;
@@ -30,7 +30,7 @@ namespace Chapter12.DL
                 // This executes the SELECT once before ExecuteScalar executes it again. Both runs
                 // are read-only.
                 cmd.ExecuteNonQuery();
-                s = cmd.ExecuteScalar().ToString();
+                s = cmd.ExecuteScalar()?.ToString();
                 conn.Close();
             }
         }
@@ -51,7 +51,7 @@ namespace Chapter12.DL
                     cmd.CommandType = CommandType.Text;
                     conn.Open();
                     cmd.ExecuteNonQuery();
-                    s = cmd.ExecuteScalar().ToString();
+                    s = cmd.ExecuteScalar()?.ToString();
                     conn.Close();
                 }
             }
@@ -87,8 +87,8 @@ namespace Chapter12.DL
             string s = null;
             using (SqlCeConnection conn = new SqlCeConnection(_cs))
             {
-                // CustID is passed as NVarChar. An unknown ID makes ExecuteScalar return null, and
-                // ToString then throws.
+                // CustID is passed as NVarChar. An unknown ID makes ExecuteScalar return null, which
+                // is returned as is.
                 using (SqlCeCommand cmd = new SqlCeCommand("SELECT CustFName FROM CUSTOMER WHERE CustID=@VAL1"))
                 {
                     cmd.Parameters.Add("@VAL1", SqlDbType.NVarChar).Value = cID;
@@ -96,7 +96,7 @@ namespace Chapter12.DL
                     cmd.CommandType = CommandType.Text;
                     conn.Open();
                     cmd.ExecuteNonQuery();
-                    s = cmd.ExecuteScalar().ToString();
+                    s = cmd.ExecuteScalar()?.ToString();
                     conn.Close();
                 }
             }
@@ -114,7 +114,7 @@ namespace Chapter12.DL
                     cmd.CommandType = CommandType.Text;
                     conn.Open();
                     cmd.ExecuteNonQuery();
-                    s = cmd.ExecuteScalar().ToString();
+                    s = cmd.ExecuteScalar()?.ToString();
                     conn.Close();
                 }
             }
@@ -132,7 +132,7 @@ namespace Chapter12.DL
                     cmd.CommandType = CommandType.Text;
                     conn.Open();
                     cmd.ExecuteNonQuery();
-                    s = cmd.ExecuteScalar().ToString();
+                    s = cmd.ExecuteScalar()?.ToString();
                     conn.Close();
                 }
             }
@@ -150,7 +150,7 @@ namespace Chapter12.DL
                     cmd.CommandType = CommandType.Text;
                     conn.Open();
                     cmd.ExecuteNonQuery();
-                    s = cmd.ExecuteScalar().ToString();
+                    s = cmd.ExecuteScalar()?.ToString();
                     conn.Close();
                 }
             }

@@ -47,13 +47,13 @@ namespace Chapter12.DL
             string s = null;
             XDocument doc = XDocument.Load(_cs);
 
-            // The result is in document order, so "first" means the first Table1 in the file. At
-            // least one customer must exist.
+            // The result is in document order, so "first" means the first Table1 in the file. No
+            // customer gives null.
             XElement branchQuery =
                 (from cust in doc.Elements("NewDataSet").Elements("Table1")
                 select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustID").Value; 
+            s = branchQuery?.Element("CustID").Value; 
             return s; 
         }
         public string GetOneCustID(string FName, string LName)
@@ -61,15 +61,15 @@ namespace Chapter12.DL
             string s = null;
             XDocument doc = XDocument.Load(_cs);
 
-            // Names are compared with ordinal, case-sensitive string equality. A matching customer
-            // must exist.
+            // Names are compared with ordinal, case-sensitive string equality. No match gives
+            // null.
             XElement branchQuery =
                 (from cust in doc.Elements("NewDataSet").Elements("Table1")
                  where cust.Element("CustFName").Value == FName &&
                  cust.Element("CustLName").Value == LName
                  select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustID").Value;
+            s = branchQuery?.Element("CustID").Value;
             return s;
         }
         public string GetCustomerFirstName(string cID)
@@ -77,13 +77,13 @@ namespace Chapter12.DL
             string s = null;
             XDocument doc = XDocument.Load(_cs);
 
-            // Precondition: a Table1 with this exact CustID text must exist.
+            // Matches the exact CustID text. An unknown ID gives null.
             XElement branchQuery =
                 (from cust in doc.Elements("NewDataSet").Elements("Table1")
                  where cust.Element("CustID").Value == cID
                  select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustFName").Value;
+            s = branchQuery?.Element("CustFName").Value;
             return s;
         }
         public string GetCustomerLastName(string cID)
@@ -96,7 +96,7 @@ namespace Chapter12.DL
                  where cust.Element("CustID").Value == cID
                  select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustLName").Value;
+            s = branchQuery?.Element("CustLName").Value;
             return s;
         }
         public string GetCustomerSSN(string cID)
@@ -109,7 +109,7 @@ namespace Chapter12.DL
                  where cust.Element("CustID").Value == cID
                  select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustSSN").Value;
+            s = branchQuery?.Element("CustSSN").Value;
             return s;
         }
         public string GetCustomerBDay(string cID)
@@ -122,7 +122,7 @@ namespace Chapter12.DL
                  where cust.Element("CustID").Value == cID
                  select cust).FirstOrDefault();
 
-            s = branchQuery.Element("CustBDay").Value;
+            s = branchQuery?.Element("CustBDay").Value;
             return s;
         }
         /// <summary>
@@ -175,7 +175,10 @@ namespace Chapter12.DL
             IEnumerable<XElement> result = doc.Elements("NewDataSet").Elements("Table2").Where
                 (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Withdrawal");
 
-            dt = ConvertToDataTable(result);
+            // The columns are the transaction's fields, as the SQL store returns them.
+            dt = ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
+                CustID = trans.Element("CustID").Value, TransAmount = trans.Element("TransAmount").Value,
+                TransDate = trans.Element("TransDate").Value }));
             return dt;
         }
         public DataTable GetCustomerDeposits(string cID)
@@ -186,7 +189,9 @@ namespace Chapter12.DL
             IEnumerable<XElement> result = doc.Elements("NewDataSet").Elements("Table2").Where
                 (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Deposit");
 
-            dt = ConvertToDataTable(result);
+            dt = ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
+                CustID = trans.Element("CustID").Value, TransAmount = trans.Element("TransAmount").Value,
+                TransDate = trans.Element("TransDate").Value }));
             return dt;            
         }
         /// <summary>
