@@ -33,70 +33,52 @@ namespace Chapter12.OB
         public DataTable GetCustomerTransactionsAll(string cID)
         { // Calls the GetCustomerTransactionsAll function from the DataLayer
             // which will return a DataTable that contains all the transactions of the Customer with customer ID cID
-            DataTable dt = new DataTable();
-            // The empty table created above is replaced by the data layer's result, so a null from
-            // the data layer is returned as null.
-            dt = _dal.GetCustomerTransactionsAll(cID);
-            return dt; // Return the list
+            return _dal.GetCustomerTransactionsAll(cID);
         }
 
         public DataTable GetCustomerDeposits(string cID)
         { 
-            DataTable dt = new DataTable();
             // Deposits come from the data layer's own query, not from filtering the full
             // transaction list here.
-            dt = _dal.GetCustomerDeposits(cID);
-            return dt; // Return the list
+            return _dal.GetCustomerDeposits(cID);
         }
 
         public DataTable GetCustomerWithdrawals(string cID)
         {
-            DataTable dt = new DataTable();
-            dt = _dal.GetCustomerWithdrawals(cID);
-            return dt; // Return the list
+            return _dal.GetCustomerWithdrawals(cID);
         }
 
         public List<string> GetAllCustomerNames()
         { // Calls the GetAllCustomerNames function from the DataLayer
             // that will return a list containing all full names of customers
-            List<string> lFullNames = new List<string>();
-            // As with the tables, the list created above is discarded and the data layer's list is
-            // returned.
-            lFullNames = _dal.GetAllCustomerNames();
-            return lFullNames; // return the list
+            return _dal.GetAllCustomerNames(); // return the list
         }
         public string GetCustomerFName(string cID)
         {
-            string FName = _dal.GetCustomerFirstName(cID);
-            return FName; // return the First Name
+            return _dal.GetCustomerFirstName(cID); // return the First Name
         }
         public string GetCustomerLName(string cID)
         {
-            string LName = _dal.GetCustomerLastName(cID);
-            return LName; // return the Last Name
+            return _dal.GetCustomerLastName(cID); // return the Last Name
         }
         public string GetCustomerSSN(string cID)
         {
-            string s = _dal.GetCustomerSSN(cID);
-            return s; // return the SSN
+            return _dal.GetCustomerSSN(cID); // return the SSN
         }
         public string GetCustomerBDay(string cID)
         {
-            string birthday = _dal.GetCustomerBDay(cID);
-            return birthday; // return the birth date
+            return _dal.GetCustomerBDay(cID); // return the birth date
         }
 
         public string GetFirstCustomerID()
         {            
-            string cID = _dal.GetFirstCustomerID();
-            return cID;
+            return _dal.GetFirstCustomerID();
         }
         public string GetCustomerID(string FName, string LName)
         {
             // Lookup is by first and last name; which ID comes back when two customers share both
             // names is up to the data layer.
-            string cID = _dal.GetOneCustID(FName, LName);
-            return cID;
+            return _dal.GetOneCustID(FName, LName);
         }
         public void AddCustomer(string cID, string cFName, string cLName, string cSSN, string cBDate)
         {
