@@ -150,8 +150,7 @@ namespace Chapter12.DL
             XDocument doc = XDocument.Load(_cs);
             
             ds.ReadXml(doc.CreateReader());
-            DataTable dt = new DataTable();
-            dt = ds.Tables[1];
+            DataTable dt = ds.Tables[1];
             // Field<string> needs CustID to be read as a string column. ReadXml without a schema
             // infers string columns.
             EnumerableRowCollection<DataRow> fRows =
@@ -168,7 +167,6 @@ namespace Chapter12.DL
         }
         public DataTable GetCustomerWithdrawals(string cID)
         {
-            DataTable dt = new DataTable();
             XDocument doc = XDocument.Load(_cs);
 
             // Selects the customer's Table2 elements whose TransType is 'Withdrawal'.
@@ -176,23 +174,20 @@ namespace Chapter12.DL
                 (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Withdrawal");
 
             // The columns are the transaction's fields, as the SQL store returns them.
-            dt = ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
+            return ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
                 CustID = trans.Element("CustID").Value, TransAmount = trans.Element("TransAmount").Value,
                 TransDate = trans.Element("TransDate").Value }));
-            return dt;
         }
         public DataTable GetCustomerDeposits(string cID)
         {
-            DataTable dt = new DataTable();
             XDocument doc = XDocument.Load(_cs);
 
             IEnumerable<XElement> result = doc.Elements("NewDataSet").Elements("Table2").Where
                 (trans => trans.Element("CustID").Value == cID && trans.Element("TransType").Value == "Deposit");
 
-            dt = ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
+            return ConvertToDataTable(result.Select(trans => new { TransID = trans.Element("TransID").Value,
                 CustID = trans.Element("CustID").Value, TransAmount = trans.Element("TransAmount").Value,
                 TransDate = trans.Element("TransDate").Value }));
-            return dt;            
         }
         /// <summary>
         /// Builds the columns from the public properties of the first item's runtime type. Later
